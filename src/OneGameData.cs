@@ -1,0 +1,54 @@
+using UnityEngine;
+
+internal enum BlockType
+{
+    None,
+    Normal, //普通卡
+    Boom, //炸弹卡
+    Glod, //金币卡
+    Special, //特殊卡
+}
+internal class OneGameData {
+    public const float BlockSizeY = 2.23f;
+    public static int SpecialCount;
+    public static int SaveLevel = -1;
+    public static int Score;
+    public static void UpdateScore(int score)
+    {
+        OneGameData.Score = score;
+        ScreenManager._ScreenManager._Play2D._ScoreText.SetNewText(OneGameData.Score+string.Empty);
+    }
+    public static void UpdateScoreBy(int score)
+    {
+        Score += score;
+        ScreenManager._ScreenManager._Play2D._ScoreText.SetNewText(OneGameData.Score + string.Empty);
+    }
+
+    /// <summary>
+    /// 根据百分比获取随机数
+    /// </summary>
+    public static BlockType GetRandom(float normal, float boom, float special, float glod)
+    {
+        if (UnityEngine.Random.Range(0, 1000) < normal)
+        {
+            return BlockType.Normal;
+        }
+        else if (UnityEngine.Random.Range(0, 1000) < boom)
+        {
+            return BlockType.Boom;
+        }
+        else if (UnityEngine.Random.Range(0, 1000) < special)
+        {
+            return BlockType.Special;
+        }
+        else if (UnityEngine.Random.Range(0, 1000) < glod)
+        {
+            return BlockType.Glod;
+        }
+        else
+        {
+            return BlockType.None;
+        }
+
+    }
+}
