@@ -1,0 +1,88 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One run of the game as the player starts it, in this process: fresh statics, a new PlayerPrefs folder,
+/// the scene built by the player, its output captured. The promo storage host is this machine's stand-in
+/// server when asked for, else a closed port.
+/// </summary>
+public sealed class Game : IDisposable
+{
+    static int promoPort;
+
+    /// <summary>The scripts' statics as a new process has them, taken before any scene is built.</summary>
+    static readonly (FieldInfo, object)[] initial = typeof(Manager).Assembly.GetTypes()
+        .Where(t => !t.IsGenericTypeDefinition)
+        .SelectMany(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic); })
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => (f, f.GetValue(null))).ToArray();
+    readonly TextWriter stdout = Console.Out;
+    readonly StringWriter output = new StringWriter();
+    public readonly string Data = Path.Combine(Path.GetTempPath(), "smashfu-test-" + Guid.NewGuid().ToString("N"));
+
+    public Game(string userData = null, bool promo = false, int seed = 1)
+    {
+        Directory.CreateDirectory(Data);
+        if (userData != null) File.WriteAllText(Path.Combine(Data, "PlayerPrefs.json"), "{\"___SmashFu_UserGameData\": \"" + userData.Replace("\"", "\\\"") + "\"}");
+        if (promo && promoPort == 0) promoPort = ((IPEndPoint)PromoServer.Start(0).LocalEndpoint).Port;
+        int port = promoPort;
+        if (!promo)
+        {
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+        }
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+        Environment.SetEnvironmentVariable("SMASHFU_DATA", Data);
+        Console.SetOut(output);
+        UnityEngine.Random.InitState(seed);
+        Restart();
+    }
+
+    /// <summary>A new start of the game on the same saved data.</summary>
+    public void Restart()
+    {
+        foreach (var (field, value) in initial) field.SetValue(null, value is IDictionary ? Activator.CreateInstance(value.GetType()) : value);
+        Engine.Reset();
+        SceneBuilder.Build();
+    }
+
+    /// <summary>Runs typed commands and returns what they printed.</summary>
+    public string Do(params string[] commands)
+    {
+        var start = output.GetStringBuilder().Length;
+        foreach (var c in commands) Program.Run(c);
+        Assert.Equal(0, Engine.Errors);
+        return output.ToString().Substring(start);
+    }
+
+    public string Look() { return Do("look"); }
+
+    public static T[] All<T>() { return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>()).ToArray(); }
+
+    /// <summary>The tap command on an object's centre.</summary>
+    public string Tap(Component c)
+    {
+        var p = Camera.main.WorldToScreenPoint(c.transform.position);
+        return Do(FormattableString.Invariant($"tap {p.x} {p.y}"));
+    }
+
+    public string Saved { get { return File.ReadAllText(Path.Combine(Data, "PlayerPrefs.json")); } }
+
+    public void Dispose()
+    {
+        Console.SetOut(stdout);
+        Directory.Delete(Data, true);
+    }
+}
