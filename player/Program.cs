@@ -81,8 +81,10 @@ public static class Program
             {
                 var scripts = string.Join(",", g.GetComponents<MonoBehaviour>().Select(b => b.GetType().Name));
                 var at = Camera.main.WorldToScreenPoint(g.transform.position);
-                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "sprite {0} {1}{2} at {3:0},{4:0}{5}", scripts == "" ? "-" : scripts,
-                    sprite.sprite.name, Colour(sprite.color) == "white" ? "" : " " + Colour(sprite.color), at.x, at.y, sprite.isVisible ? "" : " off screen"));
+                var scale = g.transform.localScale.x.ToString("0.##", CultureInfo.InvariantCulture);
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "sprite {0} {1}{2} at {3:0},{4:0}{5}{6}", scripts == "" ? "-" : scripts,
+                    sprite.sprite.name, Colour(sprite.color) == "white" ? "" : " " + Colour(sprite.color), at.x, at.y,
+                    scale == "1" ? "" : " scale " + scale, sprite.isVisible ? "" : " off screen"));
             }
         }
         for (int i = 0; i < g.transform.childCount; i++) Look(g.transform.GetChild(i).gameObject);
