@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Builds the game's one scene as the scene file would: every object inactive with its fields set, blank
-/// placeholder art and silent placeholder clips, then activates them in order, so Awake runs in that order.
+/// placeholder art and silent placeholder clips, then activates them in order, so Awake runs in that order,
+/// and runs the first frame.
 /// </summary>
 public static class SceneBuilder
 {
@@ -99,6 +100,8 @@ public static class SceneBuilder
         fps._Text = fps.gameObject.AddComponent<Text>();
 
         foreach (var root in new[] { camera, manager.gameObject, adInit.gameObject, canvas.gameObject }) root.SetActive(true);
+        // Unity's first frame: every Start runs before any input.
+        Engine.Step();
     }
 
     static GameObject Root(string name)

@@ -78,6 +78,34 @@ public sealed class Game : IDisposable
         return Do(FormattableString.Invariant($"tap {p.x} {p.y}"));
     }
 
+    /// <summary>Runs frames, tapping a skin block on screen in each, for the given seconds or until stop holds.</summary>
+    public void AutoPlay(double seconds, Func<bool> stop = null)
+    {
+        for (int i = (int)(seconds * 60); i > 0 && (stop == null || !stop()); i--)
+        {
+            var normal = All<Normal>().FirstOrDefault(OnScreen);
+            if (normal) Tap(normal); else Engine.Step();
+        }
+    }
+
+    /// <summary>Plays on until a block of that kind is on screen.</summary>
+    public T Next<T>() where T : Block
+    {
+        T found = null;
+        AutoPlay(600, () => (found = All<T>().FirstOrDefault(OnScreen)) != null);
+        return found;
+    }
+
+    public static bool OnScreen(Component c)
+    {
+        var y = Camera.main.WorldToScreenPoint(c.transform.position).y;
+        return y > 150 && y < 1130;
+    }
+
+    public static string Text(string name) { return All<UnityEngine.UI.Text>().First(t => t.name == name).text; }
+
+    public static string Lives() { return string.Join(" ", All<UnityEngine.UI.Image>().Where(i => i.name.StartsWith("Life")).Select(i => i.color.r)); }
+
     public string Saved { get { return File.ReadAllText(Path.Combine(Data, "PlayerPrefs.json")); } }
 
     public void Dispose()

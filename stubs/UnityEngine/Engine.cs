@@ -137,7 +137,7 @@ namespace UnityEngine
         {
             c.destroyed = true;
             var b = c as MonoBehaviour;
-            if (b != null && b.awoken) Run(b, "OnDestroy");
+            if (b is object && b.awoken) Run(b, "OnDestroy");
         }
     }
 }

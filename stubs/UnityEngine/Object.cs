@@ -244,8 +244,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return _parent == null ? localPosition : _parent.position + localPosition; }
-            set { localPosition = _parent == null ? value : value - _parent.position; }
+            get { return _parent is null ? localPosition : _parent.position + localPosition; }
+            set { localPosition = _parent is null ? value : value - _parent.position; }
         }
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
@@ -265,7 +265,7 @@ namespace UnityEngine
 
         internal void Detach()
         {
-            if (_parent == null) Engine.roots.Remove(gameObject); else _parent.children.Remove(this);
+            if (_parent is null) Engine.roots.Remove(gameObject); else _parent.children.Remove(this);
         }
     }
 }
