@@ -98,9 +98,8 @@ public class Reward : MonoBehaviour
 
     void OnLevelComplete()
     {
-        // Sets the shown score text to a flat 400, not the new total.
         OneGameData.Score += 400;
-        ScreenManager._ScreenManager._Play2D._ScoreText.SetNewText("400");
+        ScreenManager._ScreenManager._Play2D._ScoreText.SetNewText(OneGameData.Score + string.Empty);
         ScreenManager._ScreenManager._Play2D._MessageUI.SetNewText("+400 Score");
         enabled = false;
         Invoke("TallParent", 2f);
