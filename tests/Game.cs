@@ -18,7 +18,8 @@ using Xunit;
 /// </summary>
 public sealed class Game : IDisposable
 {
-    static int promoPort;
+    static readonly System.Collections.Generic.Dictionary<string, int> promoPorts = new System.Collections.Generic.Dictionary<string, int>();
+    public static readonly string PromoFiles = Path.Combine(AppContext.BaseDirectory, "files");
 
     /// <summary>The scripts' statics as a new process has them, taken before any scene is built.</summary>
     static readonly (FieldInfo, object)[] initial = typeof(Manager).Assembly.GetTypes()
@@ -30,24 +31,31 @@ public sealed class Game : IDisposable
     readonly StringWriter output = new StringWriter();
     public readonly string Data = Path.Combine(Path.GetTempPath(), "smashfu-test-" + Guid.NewGuid().ToString("N"));
 
-    public Game(string userData = null, bool promo = false, int seed = 1)
+    /// <param name="promo">the files that the promo storage stand-in serves; none: no server</param>
+    public Game(string userData = null, string promo = null, int seed = 1)
     {
         Directory.CreateDirectory(Data);
         if (userData != null) File.WriteAllText(Path.Combine(Data, "PlayerPrefs.json"), "{\"___SmashFu_UserGameData\": \"" + userData.Replace("\"", "\\\"") + "\"}");
-        if (promo && promoPort == 0) promoPort = ((IPEndPoint)PromoServer.Start(0).LocalEndpoint).Port;
-        int port = promoPort;
-        if (!promo)
+        Serve(promo);
+        Environment.SetEnvironmentVariable("SMASHFU_DATA", Data);
+        Console.SetOut(output);
+        UnityEngine.Random.InitState(seed);
+        Restart();
+    }
+
+    /// <summary>Points the promo storage host at a stand-in server of those files, or at a closed port.</summary>
+    public static void Serve(string files)
+    {
+        int port;
+        if (files == null)
         {
             var closed = new TcpListener(IPAddress.Loopback, 0);
             closed.Start();
             port = ((IPEndPoint)closed.LocalEndpoint).Port;
             closed.Stop();
         }
+        else if (!promoPorts.TryGetValue(files, out port)) promoPorts[files] = port = ((IPEndPoint)PromoServer.Start(0, files).LocalEndpoint).Port;
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-        Environment.SetEnvironmentVariable("SMASHFU_DATA", Data);
-        Console.SetOut(output);
-        UnityEngine.Random.InitState(seed);
-        Restart();
     }
 
     /// <summary>A new start of the game on the same saved data.</summary>
