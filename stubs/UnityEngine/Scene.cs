@@ -96,8 +96,6 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0, -9.81f);
-
         /// <summary>Only a zero direction is used: a point test; of the colliders that hold the point the lowest z wins.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
@@ -115,7 +113,7 @@ namespace UnityEngine
 
         internal void Move(float dt)
         {
-            velocity = new Vector2(velocity.x, velocity.y + Physics2D.gravity.y * gravityScale * dt);
+            velocity = new Vector2(velocity.x, velocity.y - 9.81f * gravityScale * dt);
             transform.position += (Vector3)(velocity * dt);
         }
     }

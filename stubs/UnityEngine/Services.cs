@@ -83,7 +83,6 @@ namespace UnityEngine
             catch (Exception) { return null; }
         }
 
-        public bool isDone { get { return download.IsCompleted; } }
         internal void Wait() { download.Wait(); }
         public string text { get { return download.Result == null ? string.Empty : Encoding.UTF8.GetString(download.Result); } }
         /// <summary>Named after the file of the address; null when the download is not a PNG.</summary>
