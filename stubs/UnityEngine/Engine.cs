@@ -65,12 +65,12 @@ namespace UnityEngine
             foreach (var b in scripts)
                 if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Run(b, "Update");
 
+            invokes.RemoveAll(i => i.target.destroyed);
             foreach (var i in invokes.Where(i => i.due <= Time.now + 1e-6).OrderBy(i => i.due).ToList())
             {
-                if (i.rate < 0 || i.target.destroyed) invokes.Remove(i); else i.due += i.rate;
-                if (!i.target.destroyed) Run((MonoBehaviour)i.target, i.method);
+                if (i.rate < 0) invokes.Remove(i); else i.due += i.rate;
+                Run((MonoBehaviour)i.target, i.method);
             }
-            invokes.RemoveAll(i => i.target.destroyed);
 
             foreach (var c in coroutines.ToList())
             {
