@@ -20,6 +20,15 @@ public class BonusTests
         return game;
     }
 
+    /// <summary>2 s after the bonus ends, round 4 starts with three lives and the score of round 3.</summary>
+    static void EndsWithNoLifeLostAndNoPoints(Game game, string score)
+    {
+        game.Do("wait 2.1");
+        Assert.Equal("Round 4", Game.Text("Round"));
+        Assert.Equal("1 1 1", Game.Lives());
+        Assert.Equal(score, Game.Text("Score"));
+    }
+
     static string Background() { return Game.All<Play>().Single().GetComponent<SpriteRenderer>().sprite.name; }
 
     [Fact]
@@ -52,10 +61,7 @@ public class BonusTests
             while (!(boom = Game.All<Boom>().FirstOrDefault(b => Game.OnScreen(b) && Physics2D.Raycast(b.transform.position, Vector2.zero).collider.gameObject == b.gameObject)))
                 Engine.Step();
             game.Tap(boom);
-            game.Do("wait 2.1");
-            Assert.Equal("Round 4", Game.Text("Round"));
-            Assert.Equal("1 1 1", Game.Lives());
-            Assert.Equal(score, Game.Text("Score"));
+            EndsWithNoLifeLostAndNoPoints(game, score);
         }
     }
 
@@ -68,10 +74,7 @@ public class BonusTests
             game.Do("wait 2.1");
             var normal = Game.All<Normal>().First();
             while (normal) Engine.Step();
-            game.Do("wait 2.1");
-            Assert.Equal("Round 4", Game.Text("Round"));
-            Assert.Equal("1 1 1", Game.Lives());
-            Assert.Equal(score, Game.Text("Score"));
+            EndsWithNoLifeLostAndNoPoints(game, score);
         }
     }
 
