@@ -11,6 +11,8 @@ using UnityEngine.UI;
 public static class SceneBuilder
 {
     static Transform prefabs;
+    /// <summary>Clips are assets: loaded once a run, the same objects in each load of the scene.</summary>
+    static readonly System.Collections.Generic.Dictionary<string, AudioClip> clips = new System.Collections.Generic.Dictionary<string, AudioClip>();
 
     public static void Build()
     {
@@ -27,7 +29,7 @@ public static class SceneBuilder
 
         var manager = Root("Manager").AddComponent<Manager>();
         foreach (var field in typeof(Manager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-            field.SetValue(manager, AudioClip.Create(field.Name, 44100, 1, 44100, false));
+            field.SetValue(manager, clips.TryGetValue(field.Name, out var clip) ? clip : clips[field.Name] = AudioClip.Create(field.Name, 44100, 1, 44100, false));
         manager.NormalSprites = Enumerable.Range(0, 3).Select(i => (UnityEngine.Object)Block("skin" + i, true)).ToArray();
         manager.BoomSprite = Block("boom", true);
         manager.SpecialSprite = Block("special", true);

@@ -10,8 +10,8 @@ public class AudioManager : MonoBehaviour {
 	private static bool MusicValume = false; //音乐声音开关
 
 	/// <summary>
-	/// Looping music objects keyed by clip, so each clip has at most one entry; a second Add of the
-	/// same clip throws.
+	/// Looping music objects keyed by clip, so each clip has at most one entry; the Play methods stop
+	/// the earlier one first.
 	/// </summary>
 	private static Dictionary<AudioClip, GameObject> musics = new Dictionary<AudioClip, GameObject> ();
 	//首先设置开关的值
@@ -108,8 +108,8 @@ public class AudioManager : MonoBehaviour {
 		source.clip = clip;
 		source.loop = true;
 		source.Play ();
-		// No StopMusic first, so calling this twice with the same clip throws on the duplicate
-		// key; MusicBtn calls it on every toggle.
+		// Stops any earlier copy of this clip first, also one left by a scene that has been unloaded.
+		StopMusic (clip);
 		musics.Add (clip, child);
 	} 
 

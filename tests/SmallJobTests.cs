@@ -24,6 +24,12 @@ public class SmallJobTests
             screen = game.Do("click Music", "look");
             Assert.Contains("music background\n", screen);
             Assert.Contains("button Music music_on\n", screen);
+
+            // The scene loaded again in the same run, sound on: the music starts again with no error.
+            Engine.Reset();
+            SceneBuilder.Build();
+            Assert.Equal(0, Engine.Errors);
+            Assert.True(MusicPlays());
         }
     }
 
