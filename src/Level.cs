@@ -43,8 +43,8 @@ public class Level : MonoBehaviour
     //随机新的关卡
     void ClearData()
     {
-        // Spawn weights grow each round and are capped at 800; specials and coins stay at 5 and 2,
-        // so they get rarer.
+        // Spawn shares (per mille) grow each round and are capped at 800; specials and coins stay at
+        // 5 and 2, and from round 13, where skins and bombs fill the whole draw, no longer come.
         normal = _level * 60;
         normal = Mathf.Min(800f, normal);
 

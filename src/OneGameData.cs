@@ -29,19 +29,21 @@ internal class OneGameData {
     /// </summary>
     public static BlockType GetRandom(float normal, float boom, float special, float glod)
     {
-        if (UnityEngine.Random.Range(0, 1000) < normal)
+        // One draw in 0..999; each type takes the next share of it, in the order given.
+        int draw = UnityEngine.Random.Range(0, 1000);
+        if (draw < normal)
         {
             return BlockType.Normal;
         }
-        else if (UnityEngine.Random.Range(0, 1000) < boom)
+        else if (draw < normal + boom)
         {
             return BlockType.Boom;
         }
-        else if (UnityEngine.Random.Range(0, 1000) < special)
+        else if (draw < normal + boom + special)
         {
             return BlockType.Special;
         }
-        else if (UnityEngine.Random.Range(0, 1000) < glod)
+        else if (draw < normal + boom + special + glod)
         {
             return BlockType.Glod;
         }

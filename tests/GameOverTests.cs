@@ -3,7 +3,7 @@ using Xunit;
 
 public class GameOverTests
 {
-    const string Misses = "tap 360 200";
+    const string Misses = "tap 700 200";
 
     [Fact]
     public void WithSavesTheSavePageShowsYesResumesTheRoundAndNoEndsTheGame()

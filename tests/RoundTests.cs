@@ -87,6 +87,23 @@ public class RoundTests
     }
 
     [Fact]
+    public void FromRoundThirteenSkinsAndBombsTakeTheWholeDrawSoEveryRowIsFull()
+    {
+        using (var game = new Game())
+        {
+            game.Do("click Play");
+            var level = Game.All<Level>().Single();
+            level._level = 13;
+            level.SendMessage("ReStart");
+            game.Do("wait 3");
+            var rows = Game.All<Block>().GroupBy(b => b.transform.position.y).ToArray();
+            Assert.True(rows.Length > 3);
+            Assert.All(rows, row => Assert.Equal(4, row.Count()));
+            Assert.Empty(Game.All<Special>().Concat<Block>(Game.All<Glod>()));
+        }
+    }
+
+    [Fact]
     public void ABlockNeverSeenIsNotMissed()
     {
         using (var game = new Game())
