@@ -17,6 +17,7 @@ public class ObdaVioAd : MonoBehaviour
     public GameObject VisableObject;
 
     float gameTime;
+    Sprite _adSprite;
 
     public static string GameKey = string.Empty;
 
@@ -184,15 +185,15 @@ public class ObdaVioAd : MonoBehaviour
         {
             allWight += item.width;
         }
-        // Weighted pick: with weights 1, 3 and a draw in 0..3, draw 0 or 1 stops at the first ad,
-        // 2 or 3 at the second.
+        // Weighted pick: with weights 1, 3 and a draw in 0..3, draw 0 stops at the first ad,
+        // 1 to 3 at the second.
         var _allwight = new System.Random().Next(allWight);
 
         int index = 0;
         for (; index < _AdDataArray.Ads.Count; index++)
         {
             _allwight -= _AdDataArray.Ads[index].width;
-            if (_allwight <= 0)
+            if (_allwight < 0)
             {
                 break;
             }
@@ -216,7 +217,9 @@ public class ObdaVioAd : MonoBehaviour
     private void OnRefreshed(AdData value)
     {
         _adButton.gameObject.SetActive(true);
-        _img.sprite = Sprite.Create(value.GetImage(), new Rect(0, 0, value.GetImage().width, value.GetImage().height), new Vector2(0, 0));
+        // Each ad gets a new picture and sprite; the last ones are released.
+        if (_adSprite != null) { Destroy(_adSprite.texture); Destroy(_adSprite); }
+        _img.sprite = _adSprite = Sprite.Create(value.GetImage(), new Rect(0, 0, value.GetImage().width, value.GetImage().height), new Vector2(0, 0));
         // Cleared first so one click never fires the handlers of earlier ads.
         _adButton.onClick.RemoveAllListeners();
         _adButton.onClick.AddListener(() =>

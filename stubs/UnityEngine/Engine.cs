@@ -115,7 +115,8 @@ namespace UnityEngine
             var go = o as GameObject;
             if (go == null)
             {
-                var c = (Component)o;
+                var c = o as Component;
+                if (c == null) { o.destroyed = true; return; }
                 c.gameObject.components.Remove(c);
                 Bury(c);
                 return;
