@@ -103,7 +103,6 @@ public class Reward : MonoBehaviour
         ScreenManager._ScreenManager._Play2D._MessageUI.SetNewText("+400 Score");
         enabled = false;
         Invoke("TallParent", 2f);
-        TallParent();
     }
 
     void TallParent()

@@ -89,6 +89,7 @@ public class BonusTests
             game.Do("wait 2.1");
             Assert.Equal("Round 4", Game.Text("Round"));
             Assert.Equal("background1", Background());
+            game.Do("wait 2");
             Assert.Equal((int.Parse(score) + 400).ToString(), Game.Text("Score"));
         }
     }
