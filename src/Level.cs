@@ -79,7 +79,7 @@ public class Level : MonoBehaviour
         startGame = true;
         // A screen-sized trigger on the level catches taps on empty space, which cost a life.
         var boxCollider2D = gameObject.AddComponent<BoxCollider2D>();
-        boxCollider2D.size = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height)) * 2f; ;
+        boxCollider2D.size = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height)) * 2f;
         boxCollider2D.isTrigger = true;
     }
 
@@ -138,7 +138,7 @@ public class Level : MonoBehaviour
         {
             // A new row is spawned once the last one falls to one row spacing (2.23) above the top
             // edge.
-            if (_LastBlock.transform.position.y < (Camera.main.ScreenToWorldPoint(new Vector2(0, Screen.height)).y + 2.23f))
+            if (_LastBlock.transform.position.y < (Camera.main.ScreenToWorldPoint(new Vector2(0, Screen.height)).y + OneGameData.BlockSizeY))
                 OnCreate();
         }
         else
@@ -161,11 +161,11 @@ public class Level : MonoBehaviour
         if (_LastBlock == null)
         {
             //y位置
-            y = (Camera.main.ScreenToWorldPoint(new Vector2(0, Screen.height)).y + 2.23f);
+            y = (Camera.main.ScreenToWorldPoint(new Vector2(0, Screen.height)).y + OneGameData.BlockSizeY);
         }
         else
         {
-            y = _LastBlock.transform.position.y + 2.23f;
+            y = _LastBlock.transform.position.y + OneGameData.BlockSizeY;
         }
 
         GameObject _proto = null;
