@@ -97,15 +97,15 @@ public class Level : MonoBehaviour
                     RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero);
                     if (hit.collider != null)
                     {
-                        var levelOver = hit.collider.gameObject;
-                        var level = levelOver.GetComponent<Level>();
+                        var hitObject = hit.collider.gameObject;
+                        var level = hitObject.GetComponent<Level>();
                         if (level)
                         {
                             level.OnTouchDown(touch.position);
                         }
-                        else if (levelOver.GetComponent<Block>())
+                        else if (hitObject.GetComponent<Block>())
                         {
-                            levelOver.SendMessage("OnTouchDown");
+                            hitObject.SendMessage("OnTouchDown");
                         }
                         else
                         {
@@ -282,8 +282,8 @@ public class Level : MonoBehaviour
             Destroy(item);
         }
 
-        var _Rigidbody2Ds = transform.GetComponentsInChildren<BoxCollider2D>();
-        foreach (var item in _Rigidbody2Ds)
+        var _boxCollider2Ds = transform.GetComponentsInChildren<BoxCollider2D>();
+        foreach (var item in _boxCollider2Ds)
         {
             Destroy(item);
         }

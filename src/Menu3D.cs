@@ -40,13 +40,13 @@ public class Menu3D : Page2D
 
     }
 
-    internal void OnShow(int level, bool animtor)
+    internal void OnShow(int current, bool animtor)
     {   
         //设置在视野中
         for (int i = 0; i < _objects.Length; i++)
         {
             float light;
-            if (i == level)
+            if (i == current)
             {
                 light = 1f;
             }
@@ -54,7 +54,7 @@ public class Menu3D : Page2D
             {
                 // Brightness falls with distance from the chosen skin: 0.5, 0.25, then 0 from
                 // three slots away.
-                light = 0.5f / Mathf.Abs(i - level);
+                light = 0.5f / Mathf.Abs(i - current);
 
                 if (light < 0.2f)
                 {
@@ -63,7 +63,7 @@ public class Menu3D : Page2D
             }
 
             // Items are 2 units apart, so the chosen skin sits at x 0.
-            Vector3 position = new Vector3((i - level) * 2, -1, -1);
+            Vector3 position = new Vector3((i - current) * 2, -1, -1);
             _objects[i].ShowPosition(position, new Vector3(light, light), animtor);
         }
     }

@@ -187,13 +187,13 @@ public class ObdaVioAd : MonoBehaviour
         }
         // Weighted pick: with weights 1, 3 and a draw in 0..3, draw 0 stops at the first ad,
         // 1 to 3 at the second.
-        var _allwight = new System.Random().Next(allWight);
+        var draw = new System.Random().Next(allWight);
 
         int index = 0;
         for (; index < _AdDataArray.Ads.Count; index++)
         {
-            _allwight -= _AdDataArray.Ads[index].width;
-            if (_allwight < 0)
+            draw -= _AdDataArray.Ads[index].width;
+            if (draw < 0)
             {
                 break;
             }

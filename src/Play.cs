@@ -14,11 +14,11 @@ public class Play : MonoBehaviour
     /// <summary>
     /// Shows a miss marker at the tap point for 1 s.
     /// </summary>
-    public void CreateErrorSprite(Vector3 screenPosition)
+    public void CreateErrorSprite(Vector3 worldPosition)
     {
         var _block = Instantiate(Manager._Manager.ErrorSprite) as GameObject;
-        screenPosition.z = 0;
-        _block.transform.position = screenPosition;
+        worldPosition.z = 0;
+        _block.transform.position = worldPosition;
         _block.transform.localScale = new Vector3(1, 1, 1);
         _block.transform.SetParent(transform);
         DestroyObject(_block, 1f);

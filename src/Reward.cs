@@ -51,10 +51,10 @@ public class Reward : MonoBehaviour
                     if (hit.collider != null)
                     {
 
-                        var levelOver = hit.collider.gameObject;
-                        if (levelOver.GetComponent<Block>())
+                        var hitObject = hit.collider.gameObject;
+                        if (hitObject.GetComponent<Block>())
                         {
-                            levelOver.SendMessage("OnTouchDown");
+                            hitObject.SendMessage("OnTouchDown");
                         }
                         else
                         {

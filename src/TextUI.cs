@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class TextUI : MonoBehaviour {
-    Text _ScoreText;
+    Text _Text;
     Animation _Animation;
 
     // Use this for initialization
@@ -21,11 +21,11 @@ public class TextUI : MonoBehaviour {
     /// </summary>
     internal void SetNewText(string text)
     {
-        if (_ScoreText == null)
+        if (_Text == null)
         {
-            _ScoreText = transform.GetComponentInChildren<Text>();
+            _Text = transform.GetComponentInChildren<Text>();
         }
-        _ScoreText.text = text;
+        _Text.text = text;
         if (_Animation == null)
         {
             _Animation = transform.GetComponentInChildren<Animation>();
