@@ -6,7 +6,6 @@ public class GameCamera : MonoBehaviour {
 
     void Start()
     {
-        float height = Screen.height;
         //求orthographicSize在视窗中的总的宽度，即让相机在横向显示7.2个单位
         float ortho = GetComponent<Camera>().orthographicSize;
         float ratio = (float)Screen.width / Screen.height;

@@ -55,8 +55,7 @@ public class ObdaVioAd : MonoBehaviour
         catch (Exception)
         {
         }
-        var url = string.Empty;
-        url = http + "recommd_Android.json";
+        var url = http + "recommd_Android.json";
         print(url);
         StartCoroutine(DownloadJson(url)); 
     }
